@@ -1,0 +1,23 @@
+using UnityEngine;
+
+public class OnActivateItemGameObjectReference : MonoBehaviour
+{
+  public Transform ActivateGameObjectTransform;
+
+  public void ActivateItem(bool _activate)
+  {
+    // The Unity null check also treats a destroyed object as missing, so the call does nothing
+    // then.
+    if (!((Object) this.ActivateGameObjectTransform != (Object) null))
+      return;
+    this.ActivateGameObjectTransform.gameObject.SetActive(_activate);
+  }
+
+  public bool IsActivated()
+  {
+    // This reports the object's own active flag, ignoring whether its parents are active.
+    if ((Object) this.ActivateGameObjectTransform != (Object) null)
+      return this.ActivateGameObjectTransform.gameObject.activeSelf;
+    return false;
+  }
+}
