@@ -285,9 +285,9 @@ public class XUiC_ArchetypesWindowGroup : XUiController {
 		if (color == null) {
 			return Color.white;
 		}
-		// Any string containing "#" goes to Utils.ParseColor32, so the "#" stripping below never
-		// changes anything.
-		if (color.Contains("#")) {
+		// Strings containing "#" or "," (as stored by onColorSelectionChanged) go to
+		// Utils.ParseColor32; the rest are read as hex below.
+		if (color.Contains("#") || color.Contains(",")) {
 			return Utils.ParseColor32(color);
 		}
 		if (color.Length < 6) {

@@ -155,6 +155,15 @@ public partial class XUiC_AssembleWindow : XUiController {
 		this.isDirty = true;
 	}
 	
+	/// <summary>
+	/// Spawns the item's model (a blank object named after its mesh file) and keeps it in
+	/// backpackItemModel.
+	/// </summary>
+	private GameObject spawnBackpackItem() {
+		this.backpackItemModel = new GameObject(this.itemClass.MeshFile);
+		return this.backpackItemModel;
+	}
+	
 	public override void OnClose() {
 		// Releases the preview render objects; the next open recreates them because ParentGO is
 		// then null.
