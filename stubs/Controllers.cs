@@ -89,8 +89,9 @@ public class XUiC_ItemStackGrid : XUiController {
 
 	// The player puts a stack into a slot: the grid hands all its slots on.
 	public void PlaceStack(int _slot, ItemStack _stack) {
-		Slots[_slot].ItemStack = _stack;
-		UpdateBackend(Slots.Select(s => s.ItemStack).ToArray());
+		XUiC_ItemStack[] slots = Slots;
+		slots[_slot].ItemStack = _stack;
+		UpdateBackend(slots.Select(s => s.ItemStack).ToArray());
 	}
 }
 
