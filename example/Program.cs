@@ -78,10 +78,7 @@ static class Program {
 		Console.WriteLine($"pointer left the panel: depth {panel.depth}");
 	}
 
-	// Labels of a controller, leaving out those of children with a controller class of their own.
-	static string Labels(XUiController _controller) => string.Join(", ", Own(_controller).Select(c => c.ViewComponent).OfType<XUiV_Label>().Select(l => $"{l.Binding?.FieldName ?? l.ID}={l.Text}"));
-
-	static IEnumerable<XUiController> Own(XUiController _controller) => _controller.Children.Where(c => c.GetType() == typeof(XUiController)).SelectMany(c => Own(c).Prepend(c));
+	static string Labels(XUiController _controller) => string.Join(", ", _controller.OwnLabels().Select(l => $"{l.Binding?.FieldName ?? l.ID}={l.Text}"));
 
 	static XUiController Group(string _name) => XUi.Instance.GetWindowGroup(_name).Controller;
 

@@ -91,11 +91,11 @@ public class XUiController {
 
 	public XUiController GetChildById(string _id) => Below().FirstOrDefault(c => c.ViewComponent.ID == _id);
 
-	// Labels of this controller: below it, but not below a child that has a controller class of its own.
-	IEnumerable<XUiV_Label> OwnLabels() => Children.Where(c => c.GetType() == typeof(XUiController)).SelectMany(c => c.OwnLabels().Prepend(c.ViewComponent as XUiV_Label));
+	// Labels of this controller, which the host reads to see what it shows: below it, but not below a child that has a controller class of its own.
+	public IEnumerable<XUiV_Label> OwnLabels() => Children.Where(c => c.GetType() == typeof(XUiController)).SelectMany(c => c.OwnLabels().Prepend(c.ViewComponent as XUiV_Label)).Where(l => l != null);
 
 	public void RefreshBindings(bool _forceAll = false) {
-		foreach (XUiV_Label label in OwnLabels().Where(l => l != null && l.Binding != null)) {
+		foreach (XUiV_Label label in OwnLabels().Where(l => l.Binding != null)) {
 			string value = null;
 			for (XUiController c = this; c != null; c = c.Parent) {
 				if (c.GetBindingValue(ref value, label.Binding)) {

@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -31,8 +30,6 @@ public abstract class HostTest {
 
 	protected static T Child<T>(string _group) where T : XUiController => (T)Group(_group).GetChildByType<T>();
 
-	static IEnumerable<XUiController> Own(XUiController _controller) => _controller.Children.Where(c => c.GetType() == typeof(XUiController)).SelectMany(c => Own(c).Prepend(c));
-
 	// What the label bound to _field below _controller shows.
-	protected static string Label(XUiController _controller, string _field) => Own(_controller).Select(c => c.ViewComponent).OfType<XUiV_Label>().First(l => l.Binding?.FieldName == _field).Text;
+	protected static string Label(XUiController _controller, string _field) => _controller.OwnLabels().First(l => l.Binding?.FieldName == _field).Text;
 }
