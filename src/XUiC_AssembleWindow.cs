@@ -43,7 +43,7 @@ public partial class XUiC_AssembleWindow : XUiController {
 		set {
 			this.assembleItem = value;
 			this.itemClass = ((!this.assembleItem.IsEmpty()) ? ItemClass.GetForId(this.assembleItem.itemValue.type) : null);
-			if (this.itemClass != null) {
+			if (this.itemClass != null || this.assembleItem.IsEmpty()) {
 				if (!this.assembleItem.IsEmpty()) {
 					if (this.itemClass.MeshFile != null) {
 						if (this.previewSystem.ParentGO == null) {
@@ -132,7 +132,7 @@ public partial class XUiC_AssembleWindow : XUiController {
 	public override void OnOpen() {
 		base.OnOpen();
 		this.itemClass = ((!this.assembleItem.IsEmpty()) ? ItemClass.GetForId(this.assembleItem.itemValue.type) : null);
-		if (this.itemClass != null) {
+		if (this.itemClass != null || this.assembleItem.IsEmpty()) {
 			if (!this.assembleItem.IsEmpty()) {
 				if (this.itemClass.MeshFile != null) {
 					if (this.previewSystem.ParentGO == null) {

@@ -40,20 +40,19 @@ public class XUiC_BackpackWindow : XUiController {
 	
 	public override void OnOpen() {
 		base.OnOpen();
-		// Subscribes only on the first open, since entityPlayer stays set afterwards.
 		if (this.entityPlayer == null) {
 			this.entityPlayer = XUiM_Player.GetPlayer(-1);
 			XUi.Instance.PlayerInventory.RefreshCurrency();
-			XUi.Instance.PlayerInventory.OnCurrencyChanged += new XUiEvent_CurrencyChanged(this.onCurrencyChanged);
 			this.RefreshBindings(false);
 		}
+		// Subscribes on each open; OnClose removes the handler again.
+		XUi.Instance.PlayerInventory.OnCurrencyChanged += new XUiEvent_CurrencyChanged(this.onCurrencyChanged);
 	}
 	
 	public override void OnClose() {
 		base.OnClose();
 		if (XUi.Instance != null && XUi.Instance.PlayerInventory != null) {
-			// This handler is added, not removed, on each close.
-			XUi.Instance.PlayerInventory.OnCurrencyChanged += new XUiEvent_CurrencyChanged(this.onCurrencyChanged);
+			XUi.Instance.PlayerInventory.OnCurrencyChanged -= new XUiEvent_CurrencyChanged(this.onCurrencyChanged);
 		}
 	}
 	

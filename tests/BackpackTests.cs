@@ -40,6 +40,8 @@ public class BackpackTests : HostTest {
 		inventory.SetBackpackItemStacks(new[] { Stack(10, 75) });
 		Assert.Equal("75", Label(window, "currentmoney"));
 		Windows.Close("backpack");
+		inventory.SetBackpackItemStacks(new[] { Stack(10, 30) });
+		Assert.Equal("75", Label(window, "currentmoney"));
 		Windows.Open("backpack", false, false, true);
 		inventory.SetBackpackItemStacks(new[] { Stack(10, 20) });
 		Assert.Equal("20", Label(window, "currentmoney"));
