@@ -7,7 +7,7 @@ public class XUiC_AssembleWindowGroup : XUiController {
 	
 	private ItemStack itemStack;
 	
-	private XUiC_AssembleWindow indexDependentController;
+	private XUiC_AssembleWindow assembleWindow;
 	
 	private XUiC_ItemPartStackGrid assembledPartsGrid;
 	
@@ -21,16 +21,16 @@ public class XUiC_AssembleWindowGroup : XUiController {
 		// AssembleWindow link.
 		set {
 			this.itemStack = value;
-			this.indexDependentController.ItemStack = value;
+			this.assembleWindow.ItemStack = value;
 			this.assembledPartsGrid.CurrentItem = value;
 			this.assembledPartsGrid.SetParts(this.itemStack.itemValue.Parts);
-			this.assembledPartsGrid.AssembleWindow = this.indexDependentController;
+			this.assembledPartsGrid.AssembleWindow = this.assembleWindow;
 		}
 	}
 	
 	public override void Init() {
 		base.Init();
-		this.indexDependentController = (XUiC_AssembleWindow) this.GetChildByType<XUiC_AssembleWindow>();
+		this.assembleWindow = (XUiC_AssembleWindow) this.GetChildByType<XUiC_AssembleWindow>();
 		this.assembledPartsGrid = (XUiC_ItemPartStackGrid) this.GetChildByType<XUiC_ItemPartStackGrid>();
 		this.windowHeader = (XUiC_WindowNonPagingHeader) this.GetChildByType<XUiC_WindowNonPagingHeader>();
 	}
@@ -53,7 +53,6 @@ public class XUiC_AssembleWindowGroup : XUiController {
 		if (GameManager.Instance.windowManager.IsWindowOpen("windowArchetypesPreview")) {
 			GameManager.Instance.windowManager.Close("windowArchetypesPreview");
 		}
-		var itemInfoWindow = (XUiC_ItemInfoWindow) XUi.Instance.GetChildByType<XUiC_ItemInfoWindow>();
 		XUi.Instance.AssembleItem.CurrentItemStackController.Selected = true;
 	}
 	

@@ -23,9 +23,6 @@ public class XUiC_WindowNonPagingHeader : XUiController {
 	}
 }
 
-public class XUiC_ItemInfoWindow : XUiController {
-}
-
 public class XUiC_Timer : XUiController {
 	float time, percent;
 
