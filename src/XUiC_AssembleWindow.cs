@@ -73,27 +73,27 @@ public partial class XUiC_AssembleWindow : XUiController {
 	
 	public override void Init() {
 		base.Init();
-		var preInput = base.GetChildById("itemicon");
-		if (preInput != null) {
-			this.iconSprite = (XUiV_Texture) preInput.ViewComponent;
+		var itemIcon = base.GetChildById("itemicon");
+		if (itemIcon != null) {
+			this.iconSprite = (XUiV_Texture) itemIcon.ViewComponent;
 		}
 		this.wireHarness = base.GetChildById("wireHarness");
 		// The wire harness button only closes every open window.
-		this.wireHarness.OnPress += new XUiEvent_OnPressEventHandler(this.OnGasCapUpgrade_OnPress);
+		this.wireHarness.OnPress += new XUiEvent_OnPressEventHandler(this.OnWireHarness_OnPress);
 	}
 	
-	private void OnGasCapUpgrade_OnPress(XUiController _sender, EventArgs _e) {
-		var flag = GameManager.Instance.windowManager.CloseAllOpenWindows((GUIWindow) null);
+	private void OnWireHarness_OnPress(XUiController _sender, EventArgs _e) {
+		GameManager.Instance.windowManager.CloseAllOpenWindows((GUIWindow) null);
 	}
 	
 	public override bool GetBindingValue(ref string value, BindingItem binding) {
-		var flag = !this.assembleItem.IsEmpty();
+		var hasItem = !this.assembleItem.IsEmpty();
 		var fieldName = binding.FieldName;
 		if (fieldName != null) {
 			switch (fieldName) {
 			case "itemicon":
 				value = string.Empty;
-				if (flag) {
+				if (hasItem) {
 					if (this.itemClass != null && this.itemClass.CustomIcon != null) {
 						value = this.itemClass.CustomIcon.Value;
 					} else {
@@ -104,11 +104,11 @@ public partial class XUiC_AssembleWindow : XUiController {
 				}
 				return true;
 			case "itemname":
-				value = ((!flag) ? string.Empty : this.itemClass.localizedName);
+				value = ((!hasItem) ? string.Empty : this.itemClass.localizedName);
 				return true;
 			case "iconcolor":
 				value = "255,255,255,255";
-				if (flag) {
+				if (hasItem) {
 					var color32 = (Color32) QualityInfo.GetQualityColor(this.assembleItem.itemValue.Quality);
 					value = string.Format("{0}, {1}, {2}, {3}", new object[] {color32.r, color32.g, color32.b, color32.a});
 				}
@@ -116,10 +116,10 @@ public partial class XUiC_AssembleWindow : XUiController {
 			case "usegauge":
 				// Fraction of uses remaining, e.g. MaxUseTimes 100 and UseTimes 25 give 0.75. An
 				// empty stack reports "1".
-				value = ((!flag) ? "1" : (((float) this.assembleItem.itemValue.MaxUseTimes - (float) this.assembleItem.itemValue.UseTimes) / (float) this.assembleItem.itemValue.MaxUseTimes).ToString());
+				value = ((!hasItem) ? "1" : (((float) this.assembleItem.itemValue.MaxUseTimes - (float) this.assembleItem.itemValue.UseTimes) / (float) this.assembleItem.itemValue.MaxUseTimes).ToString());
 				return true;
 			case "qualitytext":
-				value = ((!flag) ? "0" : this.assembleItem.itemValue.Quality.ToString());
+				value = ((!hasItem) ? "0" : this.assembleItem.itemValue.Quality.ToString());
 				return true;
 			case "mod_description":
 				value = Localization.Get("partInstallDescription", string.Empty);
