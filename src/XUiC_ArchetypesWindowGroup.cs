@@ -113,11 +113,11 @@ public class XUiC_ArchetypesWindowGroup : XUiController {
 				if (this.selectedSlot == (int)XUiC_ArchetypesWindowGroup.SelectedArchetype.PreviewSlots[i].EquipmentSlot && this.selectedLayer == (int)XUiC_ArchetypesWindowGroup.SelectedArchetype.PreviewSlots[i].EquipmentLayer) {
 					if (this.selectedVariant < XUiC_ArchetypesWindowGroup.SelectedArchetype.PreviewSlots[i].Colors.Count) {
 						isPreview = true;
-						var preInput = XUiC_ArchetypesWindowGroup.SelectedArchetype.PreviewSlots[i].Colors[this.selectedVariant];
+						var colorEntry = XUiC_ArchetypesWindowGroup.SelectedArchetype.PreviewSlots[i].Colors[this.selectedVariant];
 						// Named entries redirect the colour to the archetype-wide skin, hair or
 						// eye colour, so every slot using that name changes together and the entry
 						// itself stays a name.
-						switch (preInput) {
+						switch (colorEntry) {
 						case "Skin":
 							XUiC_ArchetypesWindowGroup.SelectedArchetype.SkinColor = color;
 							break;
@@ -144,8 +144,8 @@ public class XUiC_ArchetypesWindowGroup : XUiController {
 			for (int i2 = 0; i2 < XUiC_ArchetypesWindowGroup.SelectedArchetype.BaseSlots.Count; i2 += 1) {
 				if (this.selectedSlot == (int)XUiC_ArchetypesWindowGroup.SelectedArchetype.BaseSlots[i2].EquipmentSlot && this.selectedLayer == (int)XUiC_ArchetypesWindowGroup.SelectedArchetype.BaseSlots[i2].EquipmentLayer) {
 					if (this.selectedVariant < XUiC_ArchetypesWindowGroup.SelectedArchetype.BaseSlots[i2].Colors.Count) {
-						var preInput2 = XUiC_ArchetypesWindowGroup.SelectedArchetype.BaseSlots[i2].Colors[this.selectedVariant];
-						switch (preInput2) {
+						var colorEntry = XUiC_ArchetypesWindowGroup.SelectedArchetype.BaseSlots[i2].Colors[this.selectedVariant];
+						switch (colorEntry) {
 						case "Skin":
 							XUiC_ArchetypesWindowGroup.SelectedArchetype.SkinColor = color;
 							break;
@@ -157,8 +157,8 @@ public class XUiC_ArchetypesWindowGroup : XUiController {
 							XUiC_ArchetypesWindowGroup.SelectedArchetype.EyeColor = color;
 							break;
 						default:
-							var color322 = (Color32) color;
-							XUiC_ArchetypesWindowGroup.SelectedArchetype.BaseSlots[i2].Colors[this.selectedVariant] = string.Format("{0}, {1}, {2}, {3}", new object[] {color322.r, color322.g, color322.b, 255});
+							var color32 = (Color32) color;
+							XUiC_ArchetypesWindowGroup.SelectedArchetype.BaseSlots[i2].Colors[this.selectedVariant] = string.Format("{0}, {1}, {2}, {3}", new object[] {color32.r, color32.g, color32.b, 255});
 							break;
 						}
 						break;
@@ -200,8 +200,8 @@ public class XUiC_ArchetypesWindowGroup : XUiController {
 				if (this.selectedSlot == (int)XUiC_ArchetypesWindowGroup.SelectedArchetype.PreviewSlots[i].EquipmentSlot) {
 					if (this.selectedLayer == (int)XUiC_ArchetypesWindowGroup.SelectedArchetype.PreviewSlots[i].EquipmentLayer) {
 						if (this.selectedVariant < XUiC_ArchetypesWindowGroup.SelectedArchetype.PreviewSlots[i].Colors.Count) {
-							var recipe = XUiC_ArchetypesWindowGroup.SelectedArchetype.PreviewSlots[i].Colors[this.selectedVariant];
-							this.colorPicker.SelectedColor = XUiC_ArchetypesWindowGroup.getColorFromString(recipe, XUiC_ArchetypesWindowGroup.SelectedArchetype.HairColor, XUiC_ArchetypesWindowGroup.SelectedArchetype.EyeColor, XUiC_ArchetypesWindowGroup.SelectedArchetype.SkinColor);
+							var colorEntry = XUiC_ArchetypesWindowGroup.SelectedArchetype.PreviewSlots[i].Colors[this.selectedVariant];
+							this.colorPicker.SelectedColor = XUiC_ArchetypesWindowGroup.getColorFromString(colorEntry, XUiC_ArchetypesWindowGroup.SelectedArchetype.HairColor, XUiC_ArchetypesWindowGroup.SelectedArchetype.EyeColor, XUiC_ArchetypesWindowGroup.SelectedArchetype.SkinColor);
 							return;
 						}
 					}
@@ -212,8 +212,8 @@ public class XUiC_ArchetypesWindowGroup : XUiController {
 			if (this.selectedSlot == (int)XUiC_ArchetypesWindowGroup.SelectedArchetype.BaseSlots[i2].EquipmentSlot) {
 				if (this.selectedLayer == (int)XUiC_ArchetypesWindowGroup.SelectedArchetype.BaseSlots[i2].EquipmentLayer) {
 					if (this.selectedVariant < XUiC_ArchetypesWindowGroup.SelectedArchetype.BaseSlots[i2].Colors.Count) {
-						var preInput = XUiC_ArchetypesWindowGroup.SelectedArchetype.BaseSlots[i2].Colors[this.selectedVariant];
-						this.colorPicker.SelectedColor = XUiC_ArchetypesWindowGroup.getColorFromString(preInput, XUiC_ArchetypesWindowGroup.SelectedArchetype.HairColor, XUiC_ArchetypesWindowGroup.SelectedArchetype.EyeColor, XUiC_ArchetypesWindowGroup.SelectedArchetype.SkinColor);
+						var colorEntry = XUiC_ArchetypesWindowGroup.SelectedArchetype.BaseSlots[i2].Colors[this.selectedVariant];
+						this.colorPicker.SelectedColor = XUiC_ArchetypesWindowGroup.getColorFromString(colorEntry, XUiC_ArchetypesWindowGroup.SelectedArchetype.HairColor, XUiC_ArchetypesWindowGroup.SelectedArchetype.EyeColor, XUiC_ArchetypesWindowGroup.SelectedArchetype.SkinColor);
 						return;
 					}
 				}
@@ -227,36 +227,36 @@ public class XUiC_ArchetypesWindowGroup : XUiController {
 	/// ones, so the last match wins.
 	/// </summary>
 	private void updateInfo() {
-		var preInput = "None";
-		var label2 = "None";
-		var didReplaceColor = false;
+		var assetName = "None";
+		var textureName = "None";
+		var foundPreviewSlot = false;
 		if (this.ArchetypePreviewWindow.archetypePreview.ShowClothing) {
 			for (int i = 0; i < XUiC_ArchetypesWindowGroup.SelectedArchetype.PreviewSlots.Count; i += 1) {
 				if (this.selectedSlot == (int)XUiC_ArchetypesWindowGroup.SelectedArchetype.PreviewSlots[i].EquipmentSlot) {
 					if (this.selectedLayer == (int)XUiC_ArchetypesWindowGroup.SelectedArchetype.PreviewSlots[i].EquipmentLayer) {
-						didReplaceColor = true;
-						preInput = XUiC_ArchetypesWindowGroup.SelectedArchetype.PreviewSlots[i].Name;
+						foundPreviewSlot = true;
+						assetName = XUiC_ArchetypesWindowGroup.SelectedArchetype.PreviewSlots[i].Name;
 						if (this.selectedVariant < XUiC_ArchetypesWindowGroup.SelectedArchetype.PreviewSlots[i].Textures.Count) {
-							label2 = XUiC_ArchetypesWindowGroup.SelectedArchetype.PreviewSlots[i].Textures[this.selectedVariant];
+							textureName = XUiC_ArchetypesWindowGroup.SelectedArchetype.PreviewSlots[i].Textures[this.selectedVariant];
 						}
 					}
 				}
 			}
 		}
-		if (!didReplaceColor) {
+		if (!foundPreviewSlot) {
 			for (int i2 = 0; i2 < XUiC_ArchetypesWindowGroup.SelectedArchetype.BaseSlots.Count; i2 += 1) {
 				if (this.selectedSlot == (int)XUiC_ArchetypesWindowGroup.SelectedArchetype.BaseSlots[i2].EquipmentSlot) {
 					if (this.selectedLayer == (int)XUiC_ArchetypesWindowGroup.SelectedArchetype.BaseSlots[i2].EquipmentLayer) {
-						preInput = XUiC_ArchetypesWindowGroup.SelectedArchetype.BaseSlots[i2].Name;
+						assetName = XUiC_ArchetypesWindowGroup.SelectedArchetype.BaseSlots[i2].Name;
 						if (this.selectedVariant < XUiC_ArchetypesWindowGroup.SelectedArchetype.BaseSlots[i2].Textures.Count) {
-							label2 = XUiC_ArchetypesWindowGroup.SelectedArchetype.BaseSlots[i2].Textures[this.selectedVariant];
+							textureName = XUiC_ArchetypesWindowGroup.SelectedArchetype.BaseSlots[i2].Textures[this.selectedVariant];
 						}
 					}
 				}
 			}
 		}
-		this.assetNameLabel.Text = preInput;
-		this.assetTexNameLabel.Text = label2;
+		this.assetNameLabel.Text = assetName;
+		this.assetTexNameLabel.Text = textureName;
 	}
 	
 	/// <summary>
@@ -264,8 +264,7 @@ public class XUiC_ArchetypesWindowGroup : XUiController {
 	/// else is parsed as a colour string.
 	/// </summary>
 	protected static Color getColorFromString(string color, Color hairColor, Color eyeColor, Color skinColor) {
-		var preInput = color;
-		switch (preInput) {
+		switch (color) {
 		case "DepthCloth":
 		case "#DepthCloth":
 		case "Depth":
@@ -302,6 +301,6 @@ public class XUiC_ArchetypesWindowGroup : XUiController {
 		byte r = byte.Parse(trimmed.Substring(0, 2), NumberStyles.HexNumber);
 		byte g = byte.Parse(trimmed.Substring(2, 2), NumberStyles.HexNumber);
 		byte b = byte.Parse(trimmed.Substring(4, 2), NumberStyles.HexNumber);
-		return new Color32((byte) r, (byte) g, (byte) b, (byte) 255);
+		return new Color32(r, g, b, 255);
 	}
 }
