@@ -5,28 +5,28 @@ using UnityEngine;
 /// </summary>
 public class XUiC_QuestWindowGroup : XUiController
 {
-    XUiC_QuestObjectivesWindow ow;
-    XUiC_QuestRewardsWindow rw;
-    XUiC_QuestDescriptionWindow dw;
+    XUiC_QuestObjectivesWindow objectivesWindow;
+    XUiC_QuestRewardsWindow rewardsWindow;
+    XUiC_QuestDescriptionWindow descriptionWindow;
 
     public override void Init()
     {
         base.Init();
 
-        ow = (XUiC_QuestObjectivesWindow)this.GetChildByType<XUiC_QuestObjectivesWindow>();
-        rw = (XUiC_QuestRewardsWindow)this.GetChildByType<XUiC_QuestRewardsWindow>();
-        dw = (XUiC_QuestDescriptionWindow)this.GetChildByType<XUiC_QuestDescriptionWindow>();
+        objectivesWindow = (XUiC_QuestObjectivesWindow)this.GetChildByType<XUiC_QuestObjectivesWindow>();
+        rewardsWindow = (XUiC_QuestRewardsWindow)this.GetChildByType<XUiC_QuestRewardsWindow>();
+        descriptionWindow = (XUiC_QuestDescriptionWindow)this.GetChildByType<XUiC_QuestDescriptionWindow>();
     }
 
     /// <summary>
     /// All three windows receive the same entry, so they always show the same quest; a null entry
     /// clears each of them.
     /// </summary>
-    public void SetQuest(XUiC_QuestEntry q)
+    public void SetQuest(XUiC_QuestEntry questEntry)
     {
-        ow.SetQuest(q);
-        rw.SetQuest(q);
-        dw.SetQuest(q);
+        objectivesWindow.SetQuest(questEntry);
+        rewardsWindow.SetQuest(questEntry);
+        descriptionWindow.SetQuest(questEntry);
     }
 
     public override void Update(float _dt)
