@@ -150,7 +150,6 @@ public class XUiC_LootWindowGroup : XUiController
 		timerIsActive = true;
 		if (LootContainer.lootList[te.lootListIndex] != null && LootContainer.lootList[te.lootListIndex].soundOpen != null)
 		{
-			GameManager instance = GameManager.Instance;
 			Manager.BroadcastPlay(LootContainer.lootList[te.lootListIndex].soundOpen);
 		}
 	}
@@ -158,7 +157,6 @@ public class XUiC_LootWindowGroup : XUiController
 	public override void OnClose()
 	{
 		base.OnClose();
-		Vector3i vector3i = te.ToWorldPos();
 		if (timerIsActive)
 		{
 			GameManager.Instance.windowManager.Close("timer");

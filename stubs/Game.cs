@@ -186,11 +186,8 @@ public class LootContainer {
 public class TileEntityLootContainer {
 	public bool bWasTouched, bTouched, bPlayerStorage, bPlayerBackpack, bModified;
 	public int lootListIndex;
-	public Vector3i worldPos;
 
 	public float GetOpenTime() => LootContainer.lootList[lootListIndex].openTime;
-
-	public Vector3i ToWorldPos() => worldPos;
 
 	public void SetModified() => bModified = true;
 }
@@ -242,8 +239,4 @@ public static class Utils {
 
 public struct Vector2i {
 	public int x, y;
-}
-
-public struct Vector3i {
-	public int x, y, z;
 }
