@@ -70,10 +70,10 @@ public class XUiC_QuestRewardList : XUiController
                     _chainQuest = _nextQuest;
                 }
 
-                int entrysCount = entryList.Count;
+                int entryCount = entryList.Count;
                 int rewardsCount = _rewards.Count;
                 int rewardIndex = 0;
-                for (int i = 0; i < entrysCount; i++)
+                for (int i = 0; i < entryCount; i++)
                 {
                     // Entries are filled in order; rewards past the last entry are not shown, and
                     // spare entries get a null reward.
@@ -95,8 +95,8 @@ public class XUiC_QuestRewardList : XUiController
             }
             else
             {
-                int entrysCount = entryList.Count;
-                for (int i = 0; i < entrysCount; i++)
+                int entryCount = entryList.Count;
+                for (int i = 0; i < entryCount; i++)
                 {
                     if (entryList[i] is XUiC_QuestRewardEntry)
                     {

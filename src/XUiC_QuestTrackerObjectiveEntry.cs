@@ -58,7 +58,7 @@ public class XUiC_QuestTrackerObjectiveEntry : XUiController
             // Localised on first use and kept in a static field; every entry then reuses it. An
             // empty lookup result is retried on the next access.
             if (optionalKeyword == string.Empty)
-                optionalKeyword = Localization.Get("xuiquestOptional", Localization.QuestPrefix); ;
+                optionalKeyword = Localization.Get("xuiquestOptional", Localization.QuestPrefix);
             return optionalKeyword;
         }
     }
