@@ -8,7 +8,7 @@ public class OnActivateItemGameObjectReference : MonoBehaviour
   {
     // The Unity null check also treats a destroyed object as missing, so the call does nothing
     // then.
-    if (!((Object) this.ActivateGameObjectTransform != (Object) null))
+    if (this.ActivateGameObjectTransform == null)
       return;
     this.ActivateGameObjectTransform.gameObject.SetActive(_activate);
   }
@@ -16,7 +16,7 @@ public class OnActivateItemGameObjectReference : MonoBehaviour
   public bool IsActivated()
   {
     // This reports the object's own active flag, ignoring whether its parents are active.
-    if ((Object) this.ActivateGameObjectTransform != (Object) null)
+    if (this.ActivateGameObjectTransform != null)
       return this.ActivateGameObjectTransform.gameObject.activeSelf;
     return false;
   }
