@@ -3,11 +3,11 @@ using UnityEngine;
 public class XUiC_QuestRewardsWindow : XUiController
 {
     /// <summary>
-    /// m_CurrentQuest is the player's quest instance; m_Quest is its QuestClass definition, looked
+    /// m_CurrentQuest is the player's quest instance; m_QuestClass is its definition, looked
     /// up by ID.
     /// </summary>
     Quest m_CurrentQuest;
-    QuestClass m_Quest;
+    QuestClass m_QuestClass;
     XUiC_QuestEntry m_ActiveEntry;
     XUiC_QuestRewardList m_RewardList;
 
@@ -17,7 +17,7 @@ public class XUiC_QuestRewardsWindow : XUiController
         set
         {
             m_CurrentQuest = value;
-            m_Quest = m_CurrentQuest != null ? QuestClass.GetQuest(m_CurrentQuest.ID) : null;
+            m_QuestClass = m_CurrentQuest != null ? QuestClass.GetQuest(m_CurrentQuest.ID) : null;
             RefreshBindings(true);
         }
     }
@@ -43,10 +43,10 @@ public class XUiC_QuestRewardsWindow : XUiController
             case "questtitle":
                 // Title and subtitle are read from the class definition, not from the quest
                 // instance.
-                value = m_CurrentQuest == null ? string.Empty : m_Quest.Name;
+                value = m_CurrentQuest == null ? string.Empty : m_QuestClass.Name;
                 return true;
             case "questsubtitle":
-                value = m_CurrentQuest == null ? string.Empty : m_Quest.SubTitle;
+                value = m_CurrentQuest == null ? string.Empty : m_QuestClass.SubTitle;
                 return true;
             case "hasquest":
                 value = (m_CurrentQuest != null).ToString();

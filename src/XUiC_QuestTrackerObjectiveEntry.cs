@@ -26,7 +26,7 @@ public class XUiC_QuestTrackerObjectiveEntry : XUiController
             // Remove handler from old objective
             if (objective != null)
             {
-                objective.ValueChanged -= OnQuestChanged;
+                objective.ValueChanged -= OnObjectiveValueChanged;
             }
 
             objective = value;
@@ -34,7 +34,7 @@ public class XUiC_QuestTrackerObjectiveEntry : XUiController
             // Add handler to new objective
             if (objective != null)
             {
-                objective.ValueChanged += OnQuestChanged;
+                objective.ValueChanged += OnObjectiveValueChanged;
             }
 
             isDirty = true;
@@ -46,7 +46,7 @@ public class XUiC_QuestTrackerObjectiveEntry : XUiController
         }
     }
 
-    private void OnQuestChanged()
+    private void OnObjectiveValueChanged()
     {
         RefreshBindings(true);
     }

@@ -4,7 +4,7 @@ public class XUiC_QuestTrackerWindow : XUiController
 {
     public static string ID = string.Empty;
     Quest m_CurrentQuest;
-    QuestClass m_Quest;
+    QuestClass m_QuestClass;
     EntityPlayerLocal player;
     XUiC_QuestTrackerObjectiveList m_ObjectiveList;
 
@@ -14,7 +14,7 @@ public class XUiC_QuestTrackerWindow : XUiController
         set
         {
             m_CurrentQuest = value;
-            m_Quest = value != null ? QuestClass.GetQuest(m_CurrentQuest.ID) : null;
+            m_QuestClass = value != null ? QuestClass.GetQuest(m_CurrentQuest.ID) : null;
             RefreshBindings(true);
         }
     }
@@ -99,13 +99,13 @@ public class XUiC_QuestTrackerWindow : XUiController
         switch (binding.FieldName)
         {
             case "questtitle":
-                value = m_CurrentQuest == null ? string.Empty : m_Quest.Name;
+                value = m_CurrentQuest == null ? string.Empty : m_QuestClass.Name;
                 return true;
             case "questsubtitle":
-                value = m_CurrentQuest == null ? string.Empty : m_Quest.SubTitle;
+                value = m_CurrentQuest == null ? string.Empty : m_QuestClass.SubTitle;
                 return true;
             case "questicon":
-                value = m_CurrentQuest == null ? string.Empty : m_Quest.Icon;
+                value = m_CurrentQuest == null ? string.Empty : m_QuestClass.Icon;
                 return true;
             case "nodeath":
                 // False when there is no quest, the game is not running, or the player is missing
